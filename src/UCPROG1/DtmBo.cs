@@ -52,9 +52,9 @@ namespace SELBERO.DTM.UCPROG1
 
                 AddObjectInt((int)VAR.VarDeviceName, devdesc.DeviceName, "", PERSISTENT.No, true);
                 AddObjectInt((int)VAR.VarDevicePicture, devdesc.DevicePicture, "", PERSISTENT.No, true);
-                AddObjectInt((int)VAR.VarTitle, devdesc.DeviceName, "", PERSISTENT.No, true);
+                AddObjectInt((int)VAR.VarDeviceGroup, devdesc.DeviceName, "", PERSISTENT.No, true);
                 AddObjectInt((int)VAR.VarDtmVersion, DtmConsts.CDEV_VERSION, "", PERSISTENT.No, true);
-                AddObjectInt((int)VAR.VarDtmDate, DtmConsts.CDEV_DATE.ToShortDateString(), "", PERSISTENT.No, true);
+                AddObjectInt((int)VAR.VarDtmBuildDate, DtmConsts.CDEV_DATE.ToShortDateString(), "", PERSISTENT.No, true);
                 AddObjectInt((int)VAR.VarDtmCopyright, "", "", PERSISTENT.No, true);
                 AddObjectInt((int)VAR.VarDeviceManufacturer, DtmConsts.CDEV_COMPANY, "", PERSISTENT.No, true,null,SELBERO.DTM.BusinessObject.enumReadOnlyHandling.No);
                 AddObjectInt((int)VAR.VarDeviceType, DtmConsts.CDEV_MODULE, "", PERSISTENT.No, true,null,SELBERO.DTM.BusinessObject.enumReadOnlyHandling.No);
@@ -79,7 +79,7 @@ namespace SELBERO.DTM.UCPROG1
                 AddObjectInt((int)VAR.VarReset, 0, "", PERSISTENT.No, true);
                 AddObjectInt((int)VAR.VarResetDtmToDefaults, 0, "", PERSISTENT.No, true);
                 AddObjectInt((int)VAR.VarCommLogger, 0, "", PERSISTENT.No, true);
-                AddObjectInt((int)VAR.VarCommLoggerField, "", "", PERSISTENT.No, true);
+                AddObjectInt((int)VAR.VarLogLine, "", "", PERSISTENT.No, true);
 
                 //----------------------
                 // printing

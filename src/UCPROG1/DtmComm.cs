@@ -161,7 +161,7 @@ namespace SELBERO.DTM.UCPROG1
                 m_LogToggleStr = "-";
             }
 
-            BOModule.GetObject(DATASET.LCC, (int)VAR.VarCommLoggerField).Value = m_LogToggleStr + text;
+            BOModule.GetObject(DATASET.LCC, (int)VAR.VarLogLine).Value = m_LogToggleStr + text;
         }
     }
 }

@@ -3,6 +3,7 @@ using System.Runtime.InteropServices;
 using CWBaseDefinitions;
 using CWGenericBase;
 using System.Drawing;
+using SELBERO.DTM.General;
 
 namespace SELBERO.DTM.UCPROG1
 {

@@ -6,7 +6,6 @@ using SELBERO.DTM.General;
 using SELBERO.DTM.DeviceDescription;
 using SELBERO.DTM.Printing;
 using SELBERO.DTM.BusinessObject;
-using SELBERO.DTM.Communication;
 using System.IO;
 using XPComponent.CustomSDK1Manager;
 

@@ -50,6 +50,12 @@ namespace SELBERO.DTM.UCPROG1
     MenuHelp,
     MsgSetPortError,
     MsgOpenPortError,
-    MsgResetDtmToDefaults
+    MsgResetDtmToDefaults,
+    VarDtmCopyright,
+    VarConnected,
+    VarActionCheckConnection,
+    VarReset,
+    VarResetDtmToDefaults,
+    VarCommLogger
   };
 }

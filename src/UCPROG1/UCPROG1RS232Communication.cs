@@ -461,7 +461,8 @@ namespace SELBERO.DTM.UCPROG1
         #region Rcv response
         private void RS232_RxChar(byte[] b)
         {
-            // Runs on the serial receive thread; it processes at most one <CR> line per call.
+            // Runs on the serial receive thread; it processes every complete <CR> line in the
+            // buffer.
             UCPROG1TransactionData respdata = null;
             lock (m_CommLock)
             {
@@ -491,6 +492,9 @@ namespace SELBERO.DTM.UCPROG1
                         buffer.CopyTo(m_RcvData, 0);
                         b.CopyTo(m_RcvData, buffer.Length);
                     }
+                    do
+                    {
+                    crpos = -1;
                     //
                     // Scan for <CR>
                     for (int pos = 0; pos < m_RcvData.Length; pos++)
@@ -500,8 +504,8 @@ namespace SELBERO.DTM.UCPROG1
                         {
                             kompos = pos;
                         }
-                        // Only the first <CR> is handled; bytes after it stay buffered for the
-                        // next chunk.
+                        // The first <CR> ends this line; bytes after it stay buffered for the
+                        // next line.
                         if (m_RcvData[pos] == (byte)0x0D)
                         {
                             crpos = pos;
@@ -577,6 +581,7 @@ namespace SELBERO.DTM.UCPROG1
                             m_ResponseData = m_ResponseData + "\r";
                         }
                     }
+                    } while (crpos >= 0 && m_PendingData != null && m_RcvData != null);
                 }
             }
             if (respdata != null)

@@ -1,11 +1,8 @@
 using System;
 using System.Runtime.InteropServices;
 
-using CSDK_COMM;
-
 using CWGenericBase;
 using CWBaseDefinitions;
-using CSDK_COMM_PACKET;
 
 namespace SELBERO.DTM.UCPROG1
 {

@@ -4,10 +4,7 @@ using System.Drawing;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using CWGuiControls.Container;
-using CWJobManager;
 using SELBERO.DTM.UCPROG1;
-using SELBERO.DTM.Base;
-using SELBERO.DTM.Communication;
 using SELBERO.DTM.UI.Controls;
 using SELBERO.DTM.UI.Display;
 
