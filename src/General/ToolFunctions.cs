@@ -50,13 +50,21 @@ namespace SELBERO.DTM.General
         }
 
         /// <summary>
-        /// Opens a file with the program that the system gives it, without waiting.
+        /// Opens a file with the program that the system gives it, without waiting; on Unix
+        /// through xdg-open, since Mono's shell execute only runs executables.
         /// </summary>
         public static bool RunShellExecute(string filename)
         {
             try
             {
-                Process.Start(new ProcessStartInfo(filename) { UseShellExecute = true });
+                if (Environment.OSVersion.Platform == PlatformID.Unix)
+                {
+                    Process.Start(new ProcessStartInfo("xdg-open", "\"" + filename + "\"") { UseShellExecute = false });
+                }
+                else
+                {
+                    Process.Start(new ProcessStartInfo(filename) { UseShellExecute = true });
+                }
                 return true;
             }
             catch (Exception)

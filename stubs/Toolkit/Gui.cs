@@ -14,14 +14,14 @@ namespace CWGuiControls.GenericControl
         void Bind(CWBaseDTM dtm);
     }
 
-    /// <summary>Follows a variable for a control, from any thread, and writes the user's edits.</summary>
+    /// <summary>Follows a variable for a control, from any thread, and writes the user's edits. The control is shown the variable and its value as text at the time of the change.</summary>
     internal class VariableBinding
     {
         private readonly Control m_Control;
-        private readonly Action<CWGenericDataType> m_Show;
+        private readonly Action<CWGenericDataType, string> m_Show;
         private readonly CWBaseBusinessObject m_BO;
 
-        private VariableBinding(Control control, CWBaseBusinessObject bo, CWGenericDataType obj, Action<CWGenericDataType> show)
+        private VariableBinding(Control control, CWBaseBusinessObject bo, CWGenericDataType obj, Action<CWGenericDataType, string> show)
         {
             m_Control = control;
             m_BO = bo;
@@ -34,11 +34,11 @@ namespace CWGuiControls.GenericControl
 
         public CWGenericDataType Object { get; private set; }
 
-        public static VariableBinding Create(Control control, CWBaseDTM dtm, string name, Action<CWGenericDataType> show, bool bShowNow)
+        public static VariableBinding Create(Control control, CWBaseDTM dtm, string name, Action<CWGenericDataType, string> show, bool bShowNow)
         {
             CWGenericDataType obj = dtm.BOModule.GetObjectByName(name);
             if (obj == null) return null;
-            if (bShowNow) show(obj);
+            if (bShowNow) show(obj, obj.String);
             return new VariableBinding(control, dtm.BOModule, obj, show);
         }
 
@@ -47,8 +47,8 @@ namespace CWGuiControls.GenericControl
         private void Changed(CWGenericDataType obj)
         {
             if (m_Control.IsDisposed) return;
-            if (m_Control.IsHandleCreated && m_Control.InvokeRequired) m_Control.BeginInvoke(m_Show, obj);
-            else m_Show(obj);
+            if (m_Control.IsHandleCreated && m_Control.InvokeRequired) m_Control.BeginInvoke(m_Show, obj, obj.String);
+            else m_Show(obj, obj.String);
         }
 
         public static void ShowLabel(Control control, CWBaseDTM dtm, string name)
@@ -104,9 +104,9 @@ namespace CWGuiControls.GenericControl
             m_Binding = VariableBinding.Create(this, dtm, VariableName, Show, true);
         }
 
-        private void Show(CWGenericDataType obj)
+        private void Show(CWGenericDataType obj, string value)
         {
-            Text = obj.String;
+            Text = value;
             ReadOnly = m_DesignReadOnly || obj.ReadOnly;
         }
 
@@ -139,12 +139,12 @@ namespace CWGuiControls.GenericControl
         }
 
         /// <summary>Lists the variable's valid values and selects its value.</summary>
-        private void Show(CWGenericDataType obj)
+        private void Show(CWGenericDataType obj, string value)
         {
             m_Updating = true;
             Items.Clear();
             foreach (int item in obj.ValidEnums ?? new int[0]) Items.Add(item.ToString());
-            SelectedIndex = Items.IndexOf(obj.String);
+            SelectedIndex = Items.IndexOf(value);
             Enabled = !obj.ReadOnly;
             m_Updating = false;
         }
@@ -154,7 +154,7 @@ namespace CWGuiControls.GenericControl
             base.OnSelectedIndexChanged(e);
             if (m_Updating || m_Binding == null || SelectedIndex < 0) return;
             if (m_Binding.Write(int.Parse((string)SelectedItem))) OnChanged?.Invoke(this);
-            else Show(m_Binding.Object);
+            else Show(m_Binding.Object, m_Binding.Object.String);
         }
     }
 
@@ -168,7 +168,7 @@ namespace CWGuiControls.GenericControl
         /// <summary>Each new value of the variable becomes a line.</summary>
         void IBoundControl.Bind(CWBaseDTM dtm)
         {
-            VariableBinding.Create(this, dtm, VariableName, obj => Items.Add(obj.String), false);
+            VariableBinding.Create(this, dtm, VariableName, (obj, value) => Items.Add(value), false);
         }
     }
 }
