@@ -121,13 +121,16 @@ namespace UCPROG1DTM.Tests
             using (SerialLine line = new SerialLine(3))
             {
                 Frame frame = new Frame();
-                Connect(frame, Frame.Start(frame), "UDC");
+                CWCommDTM dtm = Frame.Start(frame);
+                Connect(frame, dtm, "UDC");
                 for (int probe = 0; probe < 4; probe++) Assert.Equal("*!a", line.ReadLine());
                 Form window = OpenForm("frmConnect");
                 Thread.Sleep(300);
                 Assert.Equal("Retries: 1", window.Controls["lblRetries"].Text);
                 line.Write("UC-PROG1\r");
-                Assert.Equal("true", (string)Response(frame, "connect", "c").Attribute("result"));
+                XElement connected = Response(frame, "connect", "c");
+                Assert.Equal("true", (string)connected.Attribute("result"));
+                Assert.True(Channel(dtm).TransactionRequest("t1", Request((string)connected.Attribute("commRef"), "READ_MTYPE")));
             }
         }
 
