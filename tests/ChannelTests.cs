@@ -32,7 +32,7 @@ namespace UCPROG1DTM.Tests
         }
 
         /// <summary>Connects a child, answering the adapter's probe; its communication reference.</summary>
-        private static string Connected(Frame frame, CWCommDTM dtm, SerialLine line, string deviceType = "UDC")
+        internal static string Connected(Frame frame, CWCommDTM dtm, SerialLine line, string deviceType = "UDC")
         {
             Connect(frame, dtm, deviceType);
             Assert.Equal(deviceType == "UDC" ? "*!a" : "*!A", line.ReadLine());

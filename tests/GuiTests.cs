@@ -108,11 +108,7 @@ namespace UCPROG1DTM.Tests
                 Frame frame = new Frame();
                 CWCommDTM dtm = Frame.Start(frame);
                 Control gui = Open(dtm, "AlriDor.ConfigurationControl");
-                Var(dtm, "VarSerialPort").Value = 3;
-                dtm.GetChannel("UC-PROG1").ConnectRequest(frame, "c", "<ConnectRequest deviceType=\"UDC\"/>");
-                line.ReadLine();
-                line.Write("UC-PROG1\r");
-                frame.WaitFor("connect c");
+                ChannelTests.Connected(frame, dtm, line);
                 Assert.True(Find<TextBox>(gui, "txtTag").ReadOnly);
                 Assert.False(Find<ComboBox>(gui, "cmbSerialPort").Enabled);
                 Edit(gui, "txtTag", "ONLINE");
@@ -131,11 +127,7 @@ namespace UCPROG1DTM.Tests
                 Control gui = Open(dtm, "AlriDor.MonitorControl");
                 ListBox log = Find<ListBox>(gui, "lstLog");
                 Assert.Equal("Clear", Text(gui, "btMonitorClear"));
-                Var(dtm, "VarSerialPort").Value = 3;
-                dtm.GetChannel("UC-PROG1").ConnectRequest(frame, "c", "<ConnectRequest deviceType=\"UDC\"/>");
-                line.ReadLine();
-                line.Write("UC-PROG1\r");
-                string commRef = System.Xml.Linq.XElement.Parse(frame.WaitFor("connect c").Substring(10)).Attribute("commRef").Value;
+                string commRef = ChannelTests.Connected(frame, dtm, line);
                 frame.WaitFor("never", 300);
                 Assert.Equal(new[] { "-Write: *!a<CR>", "|Read : UC-PROG1<CR>" }, log.Items.Cast<string>());
                 Click(gui, "btMonitorClear");
