@@ -55,6 +55,7 @@ namespace UCPROG1DTM.Tests
             {
                 Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Name == name);
                 if (form != null) return form;
+                Application.DoEvents();
                 Thread.Sleep(50);
             }
             return null;
@@ -123,9 +124,10 @@ namespace UCPROG1DTM.Tests
                 Frame frame = new Frame();
                 CWCommDTM dtm = Frame.Start(frame);
                 Connect(frame, dtm, "UDC");
-                for (int probe = 0; probe < 4; probe++) Assert.Equal("*!a", line.ReadLine());
+                for (int probe = 0; probe < 2; probe++) Assert.Equal("*!a", line.ReadLine());
                 Form window = OpenForm("frmConnect");
-                Thread.Sleep(300);
+                for (int probe = 2; probe < 4; probe++) Assert.Equal("*!a", line.ReadLine());
+                frame.WaitFor("never", 300);
                 Assert.Equal("Retries: 1", window.Controls["lblRetries"].Text);
                 line.Write("UC-PROG1\r");
                 XElement connected = Response(frame, "connect", "c");
@@ -141,8 +143,9 @@ namespace UCPROG1DTM.Tests
             {
                 Frame frame = new Frame();
                 Connect(frame, Frame.Start(frame), "UDC");
-                for (int probe = 0; probe < 3; probe++) Assert.Equal("*!a", line.ReadLine());
+                for (int probe = 0; probe < 2; probe++) Assert.Equal("*!a", line.ReadLine());
                 Form window = OpenForm("frmConnect");
+                Assert.Equal("*!a", line.ReadLine());
                 window.Invoke(new MethodInvoker(((Button)window.Controls["btCancel"]).PerformClick));
                 Assert.Equal("false", (string)Response(frame, "connect", "c").Attribute("result"));
                 Assert.Equal("QUIT", line.ReadLine());
@@ -233,7 +236,7 @@ namespace UCPROG1DTM.Tests
                 string commRef = Connected(frame, dtm, line);
                 Channel(dtm).TransactionRequest("t1", Request(commRef, "READ_MTYPE", null, 12000));
                 Form window = OpenForm("frmCommunicationActive");
-                Thread.Sleep(1300);
+                frame.WaitFor("never", 1300);
                 Assert.Equal("12 sec", window.Controls["lblRetries"].Text);
                 window.Invoke(new MethodInvoker(((Button)window.Controls["btCancel"]).PerformClick));
                 Assert.Equal("CERR_DEVICE_TIMEOUT", (string)Response(frame, "transaction", "t1", 2000).Attribute("error"));

@@ -1,7 +1,8 @@
-// Stand-in for the toolkit's job manager: jobs run in order on one thread of its own that pumps
-// window messages, so the windows that jobs open live and update there.
+// Stand-in for the toolkit's job manager: jobs run in order on the thread that creates it, through a
+// control made there, so that thread must pump window messages (the frame's window thread does), and
+// the windows that jobs open live and update there. Under Mono's X11 driver a second window thread
+// would share the frame's X connection and could take the events that the frame's thread waits for.
 using System;
-using System.Threading;
 using System.Windows.Forms;
 
 namespace CodeWrights.JobManager
@@ -31,49 +32,40 @@ namespace CodeWrights.JobManager
     {
         private Control m_Invoker;
 
-        /// <summary>False when the thread can't be started, for example without a display.</summary>
+        public clsJobManager()
+        {
+            try
+            {
+                m_Invoker = new Control();
+                m_Invoker.CreateControl();
+            }
+            catch (Exception e)
+            {
+                m_Invoker = null;
+                Console.Error.WriteLine("Job manager: " + e.Message);
+            }
+        }
+
+        /// <summary>False when no control could be made, for example without a display, or after Stop.</summary>
         public bool QueueJob(clsAsyncJob job)
         {
             lock (this)
             {
-                if (m_Invoker == null && !Start()) return false;
+                if (m_Invoker == null) return false;
                 m_Invoker.BeginInvoke(new MethodInvoker(job.Run));
             }
             return true;
         }
 
+        /// <summary>The jobs queued before still run; the control goes after them.</summary>
         public void Stop()
         {
             lock (this)
             {
-                m_Invoker?.BeginInvoke(new MethodInvoker(Application.ExitThread));
+                Control invoker = m_Invoker;
                 m_Invoker = null;
+                invoker?.BeginInvoke(new MethodInvoker(invoker.Dispose));
             }
-        }
-
-        private bool Start()
-        {
-            ManualResetEvent ready = new ManualResetEvent(false);
-            Thread thread = new Thread(() =>
-            {
-                try
-                {
-                    Control invoker = new Control();
-                    invoker.CreateControl();
-                    m_Invoker = invoker;
-                }
-                catch (Exception e)
-                {
-                    Console.Error.WriteLine("Job manager: " + e.Message);
-                }
-                ready.Set();
-                if (m_Invoker != null) Application.Run();
-            });
-            thread.IsBackground = true;
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            ready.WaitOne();
-            return m_Invoker != null;
         }
     }
 }
