@@ -25,9 +25,7 @@ namespace SELBERO.DTM.UCPROG1
 
         public override string ConvertConnectResponse(BaseConnectInfo info, bool result)
         {
-            XmlElement response = Create("ConnectResponse", info.CommRef);
-            response.SetAttribute("result", result ? "true" : "false");
-            return Write(response);
+            return Result("ConnectResponse", info.CommRef, result);
         }
 
         public override string ConvertDisconnectRequest(string xml)
@@ -38,9 +36,7 @@ namespace SELBERO.DTM.UCPROG1
 
         public override string ConvertDisconnectResponse(string commRef, bool result)
         {
-            XmlElement response = Create("DisconnectResponse", commRef);
-            response.SetAttribute("result", result ? "true" : "false");
-            return Write(response);
+            return Result("DisconnectResponse", commRef, result);
         }
         #endregion
 
@@ -100,6 +96,13 @@ namespace SELBERO.DTM.UCPROG1
             XmlElement root = new XmlDocument().CreateElement(element);
             root.SetAttribute("commRef", commRef);
             return root;
+        }
+
+        private static string Result(string element, string commRef, bool result)
+        {
+            XmlElement response = Create(element, commRef);
+            response.SetAttribute("result", result ? "true" : "false");
+            return Write(response);
         }
 
         /// <summary>
