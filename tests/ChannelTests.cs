@@ -153,6 +153,21 @@ namespace UCPROG1DTM.Tests
         }
 
         [Fact]
+        public void ReleaseWhileConnectingClosesTheConnectWindow()
+        {
+            using (SerialLine line = new SerialLine(3))
+            {
+                Frame frame = new Frame();
+                CWCommDTM dtm = Frame.Start(frame);
+                Connect(frame, dtm, "UDC");
+                for (int probe = 0; probe < 2; probe++) Assert.Equal("*!a", line.ReadLine());
+                Form window = OpenForm("frmConnect");
+                dtm.ReleaseDtm();
+                Assert.True(window.IsDisposed);
+            }
+        }
+
+        [Fact]
         public void TransactionSendsCommandLineAndReturnsAnswer()
         {
             using (SerialLine line = new SerialLine(3))

@@ -37,6 +37,10 @@ namespace SELBERO.DTM.UCPROG1
 
         protected override void Dispose(bool Disposing)
         {
+            // Pending checkers close their connect windows.
+            lock (m_ConnectCheckList.SyncRoot)
+                foreach (UCPROG1ConnectionChecker checker in m_ConnectCheckList)
+                    checker.Dispose();
             m_ConnectCheckList = null;
             m_ResponseDelegate = null;
             base.Dispose(Disposing);

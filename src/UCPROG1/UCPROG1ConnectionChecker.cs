@@ -128,6 +128,7 @@ namespace SELBERO.DTM.UCPROG1
                     frmc.Dispose();
                     frmc = null;
                 }
+                m_Channel.OnConnectCheckerResponse(this, m_Success);
             }
             return true;
         }

@@ -150,12 +150,15 @@ namespace SELBERO.DTM.UCPROG1
                 }
                 if (bDispose)
                 {
-                    m_TransactionCol = null;
-                    m_Comm = null;
-                    m_ResponseDlgt = null;
-                    m_Timer = null;
-                    m_TimeoutTimer = null;
-                    m_PendingData = null;
+                    lock (m_CommLock)
+                    {
+                        m_TransactionCol = null;
+                        m_Comm = null;
+                        m_ResponseDlgt = null;
+                        m_Timer = null;
+                        m_TimeoutTimer = null;
+                        m_PendingData = null;
+                    }
                 }
                 Tracer.TraceOut();
             }
@@ -215,7 +218,8 @@ namespace SELBERO.DTM.UCPROG1
             try
             {
                 Tracer.TraceIn();
-                // Open and Close lock on this, while transaction traffic uses m_CommLock.
+                // Open and Close lock on this, while transaction traffic uses m_CommLock; Close and
+                // Dispose drop the fields that this traffic reads under m_CommLock.
                 lock (this)
                 {
                     //
@@ -270,17 +274,20 @@ namespace SELBERO.DTM.UCPROG1
                     {
                         //
                         // Close all
-                        if (m_Timer != null)
+                        lock (m_CommLock)
                         {
-                            m_Timer.Dispose();
-                            m_Timer = null;
+                            if (m_Timer != null)
+                            {
+                                m_Timer.Dispose();
+                                m_Timer = null;
+                            }
+                            m_TimeoutTimer = null;
+                            m_PendingData = null;
                         }
-                        m_TimeoutTimer = null;
                         // The timer is disposed before the port closes, so no timeout fires
                         // against a closed port.
                         m_RS232Comm.Close();
                         m_RS232Comm = null;
-                        m_PendingData = null;
                         // Queued requests are discarded without their response delegates being
                         // called.
                         m_TransactionCol = new ArrayList();
