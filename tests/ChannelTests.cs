@@ -182,6 +182,7 @@ namespace UCPROG1DTM.Tests
                 Assert.Equal("CERR_OK", (string)response.Attribute("error"));
                 Assert.Equal("UC-PROG1", response.Value);
                 Assert.False(Channel(dtm).TransactionRequest("t2", Request(commRef, "NO_SUCH_COMMAND")));
+                Assert.False(Channel(dtm).TransactionRequest("t3", Request(commRef, "READ_MTYPE").Replace("1000", "")));
             }
         }
 

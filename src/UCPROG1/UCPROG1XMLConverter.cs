@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Runtime.InteropServices;
 using System.Xml;
@@ -43,13 +44,15 @@ namespace SELBERO.DTM.UCPROG1
         #region Transaction
         /// <summary>
         /// Null when the document is no transaction request, its connection is not the
-        /// channel's, or its command is unknown.
+        /// channel's, its command is unknown or its timeout is no whole number.
         /// </summary>
         public UCPROG1TransactionInfo ConvertTransactionRequest(CWChannel channel, string invokeId, string fieldbusFrame)
         {
             XmlElement request = Parse(fieldbusFrame, "TransactionRequest");
+            int timeout = UCPROG1TransactionInfo.CDEFAULT_TIMEOUT;
             if (request == null || channel.GetCommInfo(request.GetAttribute("commRef")) == null
-                || !Enum.IsDefined(typeof(UCPROG1CMD), request.GetAttribute("command")))
+                || !Enum.IsDefined(typeof(UCPROG1CMD), request.GetAttribute("command"))
+                || (request.HasAttribute("timeout") && !int.TryParse(request.GetAttribute("timeout"), NumberStyles.Integer, CultureInfo.InvariantCulture, out timeout)))
             {
                 return null;
             }
@@ -58,7 +61,7 @@ namespace SELBERO.DTM.UCPROG1
                 invokeId,
                 (UCPROG1CMD)Enum.Parse(typeof(UCPROG1CMD), request.GetAttribute("command")),
                 request.HasAttribute("data") ? request.GetAttribute("data") : null,
-                request.HasAttribute("timeout") ? XmlConvert.ToInt32(request.GetAttribute("timeout")) : UCPROG1TransactionInfo.CDEFAULT_TIMEOUT);
+                timeout);
         }
 
         /// <summary>
