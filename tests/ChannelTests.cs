@@ -49,6 +49,14 @@ namespace UCPROG1DTM.Tests
             return request.ToString();
         }
 
+        /// <summary>Connects a child that the adapter doesn't answer: two silent probes, then the connect window.</summary>
+        private static Form ConnectWindow(Frame frame, CWCommDTM dtm, SerialLine line)
+        {
+            Connect(frame, dtm, "UDC");
+            for (int probe = 0; probe < 2; probe++) Assert.Equal("*!a", line.ReadLine());
+            return OpenForm("frmConnect");
+        }
+
         private static Form OpenForm(string name)
         {
             for (int i = 0; i < 100; i++)
@@ -123,9 +131,7 @@ namespace UCPROG1DTM.Tests
             {
                 Frame frame = new Frame();
                 CWCommDTM dtm = Frame.Start(frame);
-                Connect(frame, dtm, "UDC");
-                for (int probe = 0; probe < 2; probe++) Assert.Equal("*!a", line.ReadLine());
-                Form window = OpenForm("frmConnect");
+                Form window = ConnectWindow(frame, dtm, line);
                 for (int probe = 2; probe < 4; probe++) Assert.Equal("*!a", line.ReadLine());
                 frame.WaitFor("never", 300);
                 Assert.Equal("Retries: 1", window.Controls["lblRetries"].Text);
@@ -142,9 +148,7 @@ namespace UCPROG1DTM.Tests
             using (SerialLine line = new SerialLine(3))
             {
                 Frame frame = new Frame();
-                Connect(frame, Frame.Start(frame), "UDC");
-                for (int probe = 0; probe < 2; probe++) Assert.Equal("*!a", line.ReadLine());
-                Form window = OpenForm("frmConnect");
+                Form window = ConnectWindow(frame, Frame.Start(frame), line);
                 Assert.Equal("*!a", line.ReadLine());
                 window.Invoke(new MethodInvoker(((Button)window.Controls["btCancel"]).PerformClick));
                 Assert.Equal("false", (string)Response(frame, "connect", "c").Attribute("result"));
@@ -159,9 +163,7 @@ namespace UCPROG1DTM.Tests
             {
                 Frame frame = new Frame();
                 CWCommDTM dtm = Frame.Start(frame);
-                Connect(frame, dtm, "UDC");
-                for (int probe = 0; probe < 2; probe++) Assert.Equal("*!a", line.ReadLine());
-                Form window = OpenForm("frmConnect");
+                Form window = ConnectWindow(frame, dtm, line);
                 dtm.ReleaseDtm();
                 Assert.True(window.IsDisposed);
             }
@@ -182,7 +184,7 @@ namespace UCPROG1DTM.Tests
                 Assert.Equal("CERR_OK", (string)response.Attribute("error"));
                 Assert.Equal("UC-PROG1", response.Value);
                 Assert.False(Channel(dtm).TransactionRequest("t2", Request(commRef, "NO_SUCH_COMMAND")));
-                Assert.False(Channel(dtm).TransactionRequest("t3", Request(commRef, "READ_MTYPE").Replace("1000", "")));
+                Assert.False(Channel(dtm).TransactionRequest("t3", Request(commRef, "READ_MTYPE").Replace("timeout=\"1000\"", "timeout=\"\"")));
             }
         }
 
