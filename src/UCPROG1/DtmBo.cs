@@ -35,8 +35,8 @@ namespace SELBERO.DTM.UCPROG1
 
             // The port variable must already be registered, so this has to run after the
             // AddObjectInt call for VarSerialPort.
-            CWGenericDataType valueObis = GetObject(DATASET.LCC, (int)VAR.VarSerialPort);
-            valueObis.ValidEnums = existingCOMPorts;
+            CWGenericDataType serialport = GetObject(DATASET.LCC, (int)VAR.VarSerialPort);
+            serialport.ValidEnums = existingCOMPorts;
         }
 
         /// <summary>
