@@ -86,18 +86,17 @@ namespace SELBERO.DTM.UCPROG1
             bool bStatus = false;
             if (XMLConverter is UCPROG1XMLConverter)
             {
-                UCPROG1TransactionInfo transctionInfo = null;
-                transctionInfo = 
-                    (XMLConverter as UCPROG1XMLConverter).ConvertTransactionRequest(this, invokeId, fieldbusFrame) 
-                    as UCPROG1TransactionInfo;
+                UCPROG1TransactionInfo transactionInfo = null;
+                transactionInfo = 
+                    (XMLConverter as UCPROG1XMLConverter).ConvertTransactionRequest(this, invokeId, fieldbusFrame);
 
-                bStatus = (transctionInfo != null);
+                bStatus = (transactionInfo != null);
 
                 if(bStatus){
                     // Attaches the communication context for the reference before the frame is
                     // sent.
-                    transctionInfo.ContextInfo = GetCommInfo(transctionInfo.CommRef);
-                    bStatus = ((DtmComm)CommModule).TransactionRequest(transctionInfo,m_ResponseDelegate);
+                    transactionInfo.ContextInfo = GetCommInfo(transactionInfo.CommRef);
+                    bStatus = ((DtmComm)CommModule).TransactionRequest(transactionInfo,m_ResponseDelegate);
                 }
             }
             return bStatus;

@@ -479,7 +479,6 @@ namespace SELBERO.DTM.UCPROG1
                     // Analze rx data
                     byte[] buffer = null;
                     int crpos = -1;
-                    int kompos = -1;
                     String s;
                     //
                     // Detect timeout behaviour
@@ -506,14 +505,9 @@ namespace SELBERO.DTM.UCPROG1
                     // Scan for <CR>
                     for (int pos = 0; pos < m_RcvData.Length; pos++)
                     {
-                        // kompos records the first comma but is never read.
-                        if (kompos == -1 && m_RcvData[pos] == (byte)',')
-                        {
-                            kompos = pos;
-                        }
                         // The first <CR> ends this line; bytes after it stay buffered for the
                         // next line.
-                        if (m_RcvData[pos] == (byte)0x0D)
+                        if (m_RcvData[pos] == 0x0D)
                         {
                             crpos = pos;
                             break;

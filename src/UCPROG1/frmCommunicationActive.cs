@@ -184,7 +184,7 @@ namespace SELBERO.DTM.UCPROG1
 		{
 			if (  !Disposing && !IsDisposed && this.m_Timeout > 0 )
 			{
-				this.lblRetries.Text = ((int)(this.m_Timeout / 1000)).ToString() + " sec";
+				this.lblRetries.Text = (this.m_Timeout / 1000).ToString() + " sec";
 				this.lblRetries.Refresh();
 
 				this.m_Timeout = this.m_Timeout - 1000;
