@@ -207,7 +207,7 @@ namespace SELBERO.DTM.UCPROG1
                         {
                             //
                             // Close window
-                            if (!this.m_JobManager.QueueJob(new clsAsyncJob(0, "Show connect window", new delAsyncJobExecute(CloseConnectForm))))
+                            if (!this.m_JobManager.QueueJob(new clsAsyncJob(0, "Close connect window", new delAsyncJobExecute(CloseConnectForm))))
                             {
                                 CloseConnectForm(null, false);
                             }

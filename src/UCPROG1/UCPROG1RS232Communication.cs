@@ -375,7 +375,7 @@ namespace SELBERO.DTM.UCPROG1
                 Tracer.TraceIn();
                 // The window is closed on the job manager thread; if queuing fails, it is closed
                 // directly on this thread.
-                if (!m_JobManager.QueueJob(new clsAsyncJob(0, "Close connect window", new delAsyncJobExecute(CloseCommunicationWindow))))
+                if (!m_JobManager.QueueJob(new clsAsyncJob(0, "Close communication window", new delAsyncJobExecute(CloseCommunicationWindow))))
                 {
                     CloseCommunicationWindow(null, false);
                 }
@@ -730,7 +730,7 @@ namespace SELBERO.DTM.UCPROG1
                             if (m_PendingData.Info.Timeout > 10000 || m_PendingData.Info.Timeout < 0)
                             {
                                 m_Timeout = m_PendingData.Info.Timeout;
-                                this.m_JobManager.QueueJob(new clsAsyncJob(0, "Show connect window", new delAsyncJobExecute(ShowCommunicationWindow)));
+                                this.m_JobManager.QueueJob(new clsAsyncJob(0, "Show communication window", new delAsyncJobExecute(ShowCommunicationWindow)));
                             }
                             //
                             // Send data
