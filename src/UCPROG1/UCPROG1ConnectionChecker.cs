@@ -20,7 +20,7 @@ namespace SELBERO.DTM.UCPROG1
         private CWGenericBase.BaseConnectInfo m_ConnectInfo = null;
         private CodeWrights.JobManager.clsJobManager m_JobManager = null;
         private frmConnect m_FrmConnect = null;
-        //--- avoid simultanous call
+        //--- avoid simultaneous call
         private object m_ConnectLockObject = new object();
 
         /// <summary>

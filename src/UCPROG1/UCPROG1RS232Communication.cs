@@ -476,7 +476,7 @@ namespace SELBERO.DTM.UCPROG1
                 if (m_PendingData != null)
                 {
                     //
-                    // Analze rx data
+                    // Analyze rx data
                     byte[] buffer = null;
                     int crpos = -1;
                     String s;
@@ -672,7 +672,7 @@ namespace SELBERO.DTM.UCPROG1
                 datalen = datalen + transinfo.CmdRequestData.Length + 1;
             }
             data = new byte[datalen];
-            //--- commad string
+            //--- command string
             System.Text.Encoding.ASCII.GetBytes(s).CopyTo(data, 0);
             //--- '=' delimiter and data
             if (transinfo.CmdRequestData != null)

@@ -37,7 +37,7 @@ namespace SELBERO.DTM.UCPROG1
 		}
 
 
-		/// <summary> Creates and initializes the ommunication active from. </summary>
+		/// <summary> Creates and initializes the communication active form. </summary>
 		public frmCommunicationActive(CWGenericBase.PacResource resource , String dtmname, String devicepicfilename, int timeout)
 		{
 			this.m_Cancel = false;

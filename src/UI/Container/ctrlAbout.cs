@@ -17,9 +17,9 @@ using VAR = SELBERO.DTM.UCPROG1.VAR;
 namespace SELBERO.DTM.UI.Container
 {
     /// <summary>
-    /// ctrlAbout	: Containeristance for the dialoge, which shows device information
+    /// ctrlAbout	: Container for the dialog, which shows device information
     /// </summary>
-    [ProgId("AlriDor" + "." + "AboutControl")]
+    [ProgId("AlriDor.AboutControl")]
     [Guid("97A93D8B-BA20-4FB7-A243-843748343A05"), ComVisible(true)]
     public class ctrlAbout : UI.Controls.ctrlBaseContainerWithTree
     {

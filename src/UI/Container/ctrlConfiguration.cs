@@ -61,7 +61,7 @@ namespace SELBERO.DTM.UI.Container {
 			this.BackColor = DtmConsts.CCOLOR_DEFBACKCOLOR;
 			// Set default behavior
 			base.DefaultWriteValueMode = CWGuiControls.enumWriteValueMode.OnFocusLost;
-		    // Add the menu items for the tree control and set the variable names for the dispaly control
+		    // Add the menu items for the tree control and set the variable names for the display control
             base.AddTreeItem( VAR.MenuOverview.ToString()           , 0 );
             // The three menu entries are added in display order, so the tree shows overview,
             // configuration and about in that sequence.

@@ -148,7 +148,7 @@ namespace SELBERO.DTM.UI.Container {
         #endregion
 
 
-        #region Evemt Handlers
+        #region Event Handlers
 
         /// <summary>
         /// Clears only the local list; nothing here resets any source of log lines, so new entries

@@ -97,7 +97,7 @@ namespace SELBERO.DTM.UI.Display
 
 		#region protected implementation
 		/// <summary>
-		/// Ressursourcen freigeben
+		/// Ressourcen freigeben
 		/// </summary>
 		protected override void Dispose( bool disposing )
 		{
